@@ -1,0 +1,10 @@
+namespace NorteRix
+{
+    /// <summary>
+    /// Declares one method, meant to close the app from shared code.
+    /// </summary>
+    interface ICloseApplication
+    {
+        void closeApplication();
+    }
+}
