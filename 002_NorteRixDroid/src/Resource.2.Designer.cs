@@ -6,7 +6,6 @@ namespace NorteRix.Droid {
 	/// <summary>
 	///  Auto-generated class containing resources from your application. This includes icons, layouts, menus, strings, and more.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource {
 		
 		public partial class Style {
