@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using NorteRix.Droid;
+using Plugin.DeviceInfo;
+using Xunit;
+
+namespace NorteRix.Tests
+{
+    // Each test starts MainActivity as the phone does and reads what the screen shows.
+    public class JobTests
+    {
+        const string Portal = "https://school-portal.example/School/";
+        readonly StringWriter _screen = new StringWriter();
+        readonly MainActivity _activity = new MainActivity();
+        readonly string _deviceId = CrossDeviceInfo.Current.Id;
+
+        public JobTests()
+        {
+            // The flag is static: a new process starts with it cleared.
+            SchoolPage._variableIsAppStart = 0;
+            Console.SetOut(_screen);
+            _activity.PerformCreate(null);
+        }
+
+        string Tap(string url)
+        {
+            _screen.GetStringBuilder().Clear();
+            _activity.TapLink(url);
+            return _screen.ToString();
+        }
+
+        static string Page(string url) => "page: " + url + Environment.NewLine;
+
+        [Fact]
+        public void StartShowsThePortalAndRegistersTheDeviceForPush()
+        {
+            Assert.Equal(_deviceId, SchoolPage._variablePlayerIdIOS);
+            Assert.Contains("OneSignal: external user id " + _deviceId, _screen.ToString());
+            Assert.EndsWith(Page("https://school-portal.example/IndexForApp.html"), _screen.ToString());
+        }
+
+        [Fact]
+        public void TappedPortalLinkLoadsInTheApp()
+        {
+            Assert.Equal(Page(Portal + "PageContent/Notice.aspx"), Tap(Portal + "PageContent/Notice.aspx"));
+        }
+
+        [Theory]
+        [InlineData(Portal + "Docs/fees.pdf")]
+        [InlineData(Portal + "Download.aspx?file=homework.docx")]
+        [InlineData(Portal + "Report_ViewerStd.aspx?Id=3")]
+        [InlineData("https://meet.google.com/abc-defg-hij")]
+        [InlineData("https://us02web.zoom.us/j/123456")]
+        [InlineData(Portal + "FeeReceipt.aspx?Id=3")]
+        [InlineData(Portal + "ReceiptGenerate.aspx?Id=3")]
+        [InlineData("upi://pay?pa=school@bank&am=10")]
+        public void FilesAndOutsidePagesAreHandedToThePhone(string url)
+        {
+            Assert.Equal("handed to another app: " + new Uri(url) + Environment.NewLine, Tap(url));
+        }
+
+        [Fact]
+        public void StudentLandingSavesTheDeviceId()
+        {
+            var shown = Tap(Portal + "Student/StudentIndex.aspx?Stdregno=1234");
+            Assert.Equal(Page(Portal + "Student/PlayerIdSave.aspx?stdregno=1234&playerId=" + _deviceId), shown);
+            Assert.Equal(1, SchoolPage._variableIsAppStart);
+        }
+
+        [Fact]
+        public void StudentLandingWithNothingAfterTheKeySavesNothing()
+        {
+            var shown = Tap(Portal + "Student/StudentIndex.aspx?Stdregno=");
+            Assert.Equal(Page(Portal + "Student/StudentIndex.aspx?Stdregno="), shown);
+            Assert.Equal(1, SchoolPage._variableIsAppStart);
+        }
+
+        [Fact]
+        public void StaffLandingSavesTheDeviceId()
+        {
+            var shown = Tap(Portal + "PageContent/DashBoard.aspx?Id=77");
+            Assert.Equal(Page(Portal + "PageContent/PlayerIdSave.aspx?Id=77&playerId=" + _deviceId), shown);
+            Assert.Equal(1, SchoolPage._variableIsAppStart);
+        }
+
+        [Fact]
+        public void LoginAfterLandingGoesToThanksWhichClearsTheFlag()
+        {
+            Tap(Portal + "Student/StudentIndex.aspx?Stdregno=1234");
+            Assert.Equal(Page(Portal + "Student/Thanks.aspx"), Tap(Portal + "Student/StudentLogin.aspx"));
+            Assert.Equal(0, SchoolPage._variableIsAppStart);
+            Assert.Equal(Page(Portal + "Login.aspx"), Tap(Portal + "Login.aspx"));
+        }
+
+        [Fact]
+        public void BackStepsThroughHistoryThenClosesTheApp()
+        {
+            Tap(Portal + "PageContent/Notice.aspx");
+            Tap(Portal + "PageContent/Timetable.aspx");
+            _screen.GetStringBuilder().Clear();
+            _activity.OnBackPressed();
+            _activity.OnBackPressed();
+            Assert.Equal(Page(Portal + "PageContent/Notice.aspx") + Page("https://school-portal.example/IndexForApp.html"), _screen.ToString());
+            Assert.False(_activity.IsFinishing);
+            _activity.OnBackPressed();
+            Assert.True(_activity.IsFinishing);
+        }
+    }
+}
