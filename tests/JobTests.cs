@@ -1,6 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading;
 using NorteRix.Droid;
+using Plugin.Connectivity;
 using Plugin.DeviceInfo;
 using Xunit;
 
@@ -104,6 +109,45 @@ namespace NorteRix.Tests
             Assert.False(_activity.IsFinishing);
             _activity.OnBackPressed();
             Assert.True(_activity.IsFinishing);
+        }
+
+        [Fact]
+        public void SentToTheBackgroundTheAppCloses()
+        {
+            _activity.PerformPause();
+            Assert.True(_activity.IsFinishing);
+        }
+
+        [Fact]
+        public void LosingTheConnectionShowsTheWarning()
+        {
+            Assert.True(NetworkInterface.GetAllNetworkInterfaces().All(n => n.NetworkInterfaceType == NetworkInterfaceType.Loopback),
+                "Run the tests with the README's command: this test needs a network namespace of its own.");
+            var connected = new ManualResetEventSlim();
+            CrossConnectivity.Current.ConnectivityChanged += (sender, e) => { if (e.IsConnected) connected.Set(); };
+            try
+            {
+                Ip("link add v0 type veth peer name v1");
+                Ip("link set v0 up");
+                Ip("link set v1 up");
+                Assert.True(connected.Wait(TimeSpan.FromSeconds(10)));
+                lock (Console.Out)
+                    _screen.GetStringBuilder().Clear();
+                Ip("link set v1 down");
+                const string warning = "alert: Warning Message / Please check your Internet connection [OK]";
+                Assert.True(SpinWait.SpinUntil(() => { lock (Console.Out) return _screen.ToString().Contains(warning); }, TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                Ip("link del v0");
+            }
+        }
+
+        static void Ip(string arguments)
+        {
+            using var ip = Process.Start("ip", arguments);
+            ip.WaitForExit();
+            Assert.Equal(0, ip.ExitCode);
         }
     }
 }

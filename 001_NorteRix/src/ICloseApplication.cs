@@ -3,7 +3,7 @@ namespace NorteRix
     /// <summary>
     /// Declares one method, meant to close the app from shared code.
     /// </summary>
-    interface ICloseApplication
+    public interface ICloseApplication
     {
         void closeApplication();
     }

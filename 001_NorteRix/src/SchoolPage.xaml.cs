@@ -25,6 +25,7 @@ namespace NorteRix
         public SchoolPage()
         {
             InitializeComponent();
+            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
         }
         private async void Current_ConnectivityChanged(object sender, Plugin.Connectivity.Abstractions.ConnectivityChangedEventArgs e)
         {
