@@ -64,27 +64,14 @@ namespace NorteRix.Tests
             Assert.Equal("handed to another app: " + new Uri(url) + Environment.NewLine, Tap(url));
         }
 
-        [Fact]
-        public void StudentLandingSavesTheDeviceId()
+        // A landing sets the flag and saves the device id ({id}); nothing after the Stdregno key saves nothing.
+        [Theory]
+        [InlineData("Student/StudentIndex.aspx?Stdregno=1234", "Student/PlayerIdSave.aspx?stdregno=1234&playerId={id}")]
+        [InlineData("Student/StudentIndex.aspx?Stdregno=", "Student/StudentIndex.aspx?Stdregno=")]
+        [InlineData("PageContent/DashBoard.aspx?Id=77", "PageContent/PlayerIdSave.aspx?Id=77&playerId={id}")]
+        public void LandingSetsTheFlagAndSavesTheDeviceId(string landing, string shown)
         {
-            var shown = Tap(Portal + "Student/StudentIndex.aspx?Stdregno=1234");
-            Assert.Equal(Page(Portal + "Student/PlayerIdSave.aspx?stdregno=1234&playerId=" + _deviceId), shown);
-            Assert.Equal(1, SchoolPage._variableIsAppStart);
-        }
-
-        [Fact]
-        public void StudentLandingWithNothingAfterTheKeySavesNothing()
-        {
-            var shown = Tap(Portal + "Student/StudentIndex.aspx?Stdregno=");
-            Assert.Equal(Page(Portal + "Student/StudentIndex.aspx?Stdregno="), shown);
-            Assert.Equal(1, SchoolPage._variableIsAppStart);
-        }
-
-        [Fact]
-        public void StaffLandingSavesTheDeviceId()
-        {
-            var shown = Tap(Portal + "PageContent/DashBoard.aspx?Id=77");
-            Assert.Equal(Page(Portal + "PageContent/PlayerIdSave.aspx?Id=77&playerId=" + _deviceId), shown);
+            Assert.Equal(Page(Portal + shown.Replace("{id}", _deviceId)), Tap(Portal + landing));
             Assert.Equal(1, SchoolPage._variableIsAppStart);
         }
 
