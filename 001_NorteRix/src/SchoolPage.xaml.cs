@@ -54,7 +54,7 @@ namespace NorteRix
                 {
                     Uri LoginUrl = new Uri("https://school-portal.example/School/Student/Thanks.aspx");
                     Browser.Source = LoginUrl;
-                    e.Cancel = false;
+                    e.Cancel = true;
                 }
 
             }
