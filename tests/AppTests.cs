@@ -12,14 +12,14 @@ using Xunit;
 namespace NorteRix.Tests
 {
     // Each test starts MainActivity as the phone does and reads what the screen shows.
-    public class JobTests
+    public class AppTests
     {
         const string Portal = "https://school-portal.example/School/";
         readonly StringWriter _screen = new StringWriter();
         readonly MainActivity _activity = new MainActivity();
         readonly string _deviceId = CrossDeviceInfo.Current.Id;
 
-        public JobTests()
+        public AppTests()
         {
             // The flag is static: a new process starts with it cleared.
             SchoolPage._variableIsAppStart = 0;
